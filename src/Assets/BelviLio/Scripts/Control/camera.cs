@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class camera : MonoBehaviour
+{
+
+    public Transform target;
+    public Vector3 offset;
+
+    private float Dist = 5.0f;
+
+    void Update()
+    {
+        //Keeps the camera above the track, a little ahead of the target
+        Vector3 offset = new Vector3(0.0f, 10f, target.position.z + 3f);
+
+        transform.position = offset;
+    }
+}
