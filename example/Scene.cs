@@ -143,15 +143,15 @@ public class Scene
         }
     }
 
-    /// <summary>Finger down mid-screen, slid sideways by the given pixels, 54 a frame, then up.</summary>
+    /// <summary>Finger down mid-screen, slid sideways by the given pixels, 90 a frame, then up.</summary>
     public void Drag(float pixels)
     {
         Input.touching = true;
         Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 3f, 0);
         Wait(FrameTime);
-        for (float moved = 0; moved < Math.Abs(pixels); moved += 54)
+        for (float moved = 0; moved < Math.Abs(pixels); moved += 90)
         {
-            Input.mousePosition.x += Math.Sign(pixels) * Math.Min(54, Math.Abs(pixels) - moved);
+            Input.mousePosition.x += Math.Sign(pixels) * Math.Min(90, Math.Abs(pixels) - moved);
             Wait(FrameTime);
         }
         Input.touching = false;
@@ -219,10 +219,10 @@ public class Scene
     {
         BoxCollider box = o.GetComponent<BoxCollider>();
         Quaternion turn = o.transform.rotation;
-        double degrees = Math.Round(2 * Math.Atan2(turn.y, turn.w) * 180 / Math.PI) % 180;
+        double degrees = (Math.Round(2 * Math.Atan2(turn.y, turn.w) * 180 / Math.PI) % 180 + 180) % 180;
         return string.Format(CultureInfo.InvariantCulture, "{0} {1} x {2:0.0} z {3:0.0} {4}{5}",
             o.name, ColorName(o.GetComponent<Renderer>().material.color), o.transform.position.x, o.transform.position.z,
-            box == null ? "pickup" : box.isTrigger ? "pass" : "block", box == null || degrees == 0 ? "" : " turned " + degrees);
+            box == null ? "pickup" : box.isTrigger ? "pass" : "block", degrees == 0 ? "" : " turned " + degrees);
     }
 
     /// <summary>One line of what the screen shows.</summary>
@@ -232,10 +232,10 @@ public class Scene
         string buttons = (PlayButton.activeSelf ? "Play " : "") + (ContinueButton.activeSelf ? "Continue NoThanks" : "");
         string ahead = string.Join(", ", Ahead().Take(8).Select(Describe));
         return string.Format(CultureInfo.InvariantCulture,
-            "t {0:0.00}s | score {1} | best {2} | hearts {3} | ball {4} x {5:0.00} z {6:0.00} | buttons: {7} | info: {8} | ahead: {9}",
+            "t {0:0.00}s | score {1} | best {2} | hearts {3} | ball {4} x {5:0.00} z {6:0.00} trail {7} | buttons: {8} | info: {9} | music {10:0.0} | ahead: {11}",
             Frames * FrameTime, ScoreText.text, BestText.text, Hearts.Count(h => h.enabled),
             Ball.GetComponent<Renderer>().enabled ? ColorName(Ball.GetComponent<Renderer>().material.color) : "hidden",
-            ballPosition.x, ballPosition.z, buttons.Trim() == "" ? "none" : buttons.Trim(),
-            InfoText.text.Replace("\n", " / "), ahead == "" ? "none" : ahead);
+            ballPosition.x, ballPosition.z, ColorName(Trail.GetComponent<TrailRenderer>().colorGradient.colorKeys[0].color),
+            buttons.Trim() == "" ? "none" : buttons.Trim(), InfoText.text.Replace("\n", " / "), Music.audioSource.volume, ahead == "" ? "none" : ahead);
     }
 }

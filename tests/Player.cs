@@ -35,6 +35,14 @@ public sealed class Player : IDisposable
 
     public string BallColour { get { return Scene.ColorName(Scene.Ball.GetComponent<Renderer>().material.color); } }
 
+    /// <summary>How far the ball runs in the next frame.</summary>
+    public float Stride()
+    {
+        float z = Scene.Ball.transform.position.z;
+        Scene.Wait(Scene.FrameTime);
+        return Scene.Ball.transform.position.z - z;
+    }
+
     /// <summary>Waits a moment on the menu, then presses Play.</summary>
     public void Play()
     {

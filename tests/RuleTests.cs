@@ -41,13 +41,9 @@ public class RuleTests
         using Player player = new Player(null);
         player.Play();
         player.Scene.Wait(1);
-        float z = player.Scene.Ball.transform.position.z;
-        player.Scene.Wait(Scene.FrameTime);
-        Assert.InRange(player.Scene.Ball.transform.position.z - z, 0.1f, 0.11f);
+        Assert.InRange(player.Stride(), 0.1f, 0.11f);
         player.Scene.Wait(20);
-        z = player.Scene.Ball.transform.position.z;
-        player.Scene.Wait(Scene.FrameTime);
-        Assert.Equal(0.18f, player.Scene.Ball.transform.position.z - z, 3);
+        Assert.Equal(0.18f, player.Stride(), 3);
         Assert.Empty(player.Scene.Ahead());
         Assert.DoesNotContain("audioTutorial2", player.Lines);
     }
@@ -89,9 +85,7 @@ public class RuleTests
         Assert.Equal(2, player.Lines.Split('\n').Count(l => l == "ad: interstitial played to its end"));
         Assert.Equal("50", File.ReadAllText(player.SaveFile));
         player.Play();
-        float z = player.Scene.Ball.transform.position.z;
-        player.Scene.Wait(Scene.FrameTime);
-        Assert.InRange(player.Scene.Ball.transform.position.z - z, 0.1f, 0.101f);
+        Assert.InRange(player.Stride(), 0.1f, 0.101f);
     }
 
     [Fact]
