@@ -2,6 +2,7 @@
 // device here: renderers, texts, particles and trails only hold what the scripts give them, and
 // AudioSource.PlayOneShot writes the clip's name as a line.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -34,14 +35,7 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public Vector3 angularVelocity;
-        internal System.Collections.Generic.HashSet<GameObject> contacts = new System.Collections.Generic.HashSet<GameObject>();
-
-        internal override Component CopyFor(GameObject owner)
-        {
-            Rigidbody copy = (Rigidbody)base.CopyFor(owner);
-            copy.contacts = new System.Collections.Generic.HashSet<GameObject>();
-            return copy;
-        }
+        internal HashSet<GameObject> contacts = new HashSet<GameObject>();
     }
 
     public class Collision
@@ -70,7 +64,6 @@ namespace UnityEngine
         public Material(Shader shader)
         {
             this.shader = shader;
-            name = shader.name;
         }
     }
 

@@ -3,6 +3,7 @@
 // and the contacts that call OnCollisionEnter. Only what the game's scripts and its start use.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -26,13 +27,10 @@ namespace UnityEngine
             return clone;
         }
 
+        /// <summary>Takes a game object out of the scene.</summary>
         public static void Destroy(Object obj)
         {
-            GameObject gameObject = obj as GameObject;
-            if (gameObject != null)
-                Engine.scene.Remove(gameObject);
-            else if (obj is Component component)
-                component.gameObject.components.Remove(component);
+            Engine.scene.Remove(obj as GameObject);
         }
     }
 
@@ -147,9 +145,7 @@ namespace UnityEngine
         public static void Frame(float deltaTime)
         {
             Time.deltaTime = deltaTime;
-            List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-            foreach (GameObject gameObject in scene.FindAll(o => o.activeSelf))
-                behaviours.AddRange(gameObject.components.FindAll(c => c is MonoBehaviour).ConvertAll(c => (MonoBehaviour)c));
+            List<MonoBehaviour> behaviours = scene.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
 
             foreach (MonoBehaviour behaviour in behaviours)
             {
@@ -175,7 +171,7 @@ namespace UnityEngine
             {
                 Rigidbody rigidbody = body.GetComponent<Rigidbody>();
                 HashSet<GameObject> touching = new HashSet<GameObject>();
-                foreach (GameObject other in scene.ToArray())
+                foreach (GameObject other in scene)
                 {
                     BoxCollider box = other.GetComponent<BoxCollider>();
                     if (other != body && other.activeSelf && box != null && !box.isTrigger && Overlaps(body.transform, other.transform))
@@ -187,8 +183,8 @@ namespace UnityEngine
                 {
                     if (before.Contains(other))
                         continue;
-                    foreach (Component component in body.components.ToArray())
-                        (component as MonoBehaviour)?.Call("OnCollisionEnter", new Collision { gameObject = other });
+                    foreach (MonoBehaviour behaviour in body.components.OfType<MonoBehaviour>())
+                        behaviour.Call("OnCollisionEnter", new Collision { gameObject = other });
                 }
             }
         }
