@@ -214,12 +214,17 @@ public class Scene
             .OrderBy(o => o.transform.position.z).ThenBy(o => o.transform.position.x).ToList();
     }
 
+    /// <summary>How far an object is turned about y, in degrees.</summary>
+    public static float Turn(GameObject o)
+    {
+        return 2 * (float)Math.Atan2(o.transform.rotation.y, o.transform.rotation.w) * 180 / (float)Math.PI;
+    }
+
     /// <summary>An obstacle or pickup as the screen shows it: name, colour, where, and whether the ball passes.</summary>
     static string Describe(GameObject o)
     {
         BoxCollider box = o.GetComponent<BoxCollider>();
-        Quaternion turn = o.transform.rotation;
-        double degrees = (Math.Round(2 * Math.Atan2(turn.y, turn.w) * 180 / Math.PI) % 180 + 180) % 180;
+        double degrees = (Math.Round(Turn(o)) % 180 + 180) % 180;
         return string.Format(CultureInfo.InvariantCulture, "{0} {1} x {2:0.0} z {3:0.0} {4}{5}",
             o.name, ColorName(o.GetComponent<Renderer>().material.color), o.transform.position.x, o.transform.position.z,
             box == null ? "pickup" : box.isTrigger ? "pass" : "block", degrees == 0 ? "" : " turned " + degrees);

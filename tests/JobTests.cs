@@ -1,5 +1,4 @@
 // One test a job of the game, played through the scene that the start builds.
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -8,11 +7,6 @@ using Xunit;
 
 public class JobTests
 {
-    static float Turn(GameObject o)
-    {
-        return 2 * (float)Math.Atan2(o.transform.rotation.y, o.transform.rotation.w) * 180 / (float)Math.PI;
-    }
-
     [Fact]
     public void StartScreenShowsPlayAndTheSavedBest()
     {
@@ -200,8 +194,8 @@ public class JobTests
     public void APickupTurnsByItsRotationEachSecond()
     {
         using Player player = new Player("5");
-        float before = Turn(player.Scene.Pickup);
+        float before = Scene.Turn(player.Scene.Pickup);
         player.Scene.Wait(1);
-        Assert.Equal(90, Turn(player.Scene.Pickup) - before, 1);
+        Assert.Equal(90, Scene.Turn(player.Scene.Pickup) - before, 1);
     }
 }

@@ -81,10 +81,11 @@ public sealed class Player : IDisposable
                 return true;
             Scene.Press("continue");
             Vector3 ball = Scene.Ball.transform.position;
-            float move = Math.Clamp(SafeX(ball) - ball.x, -2, 2);
+            List<GameObject> ahead = Scene.Ahead();
+            float move = Math.Clamp(SafeX(ball, ahead) - ball.x, -2, 2);
             Input.touching = true;
             Input.mousePosition.x += move / 8 * Screen.width;
-            foreach (GameObject o in Scene.Ahead())
+            foreach (GameObject o in ahead)
                 lastSeen[o] = Pose(o);
             Scene.Wait(Scene.FrameTime);
         }
@@ -93,9 +94,8 @@ public sealed class Player : IDisposable
 
     // Where the ball should be: on a pickup ahead of the next obstacle, else where none of the
     // obstacles, moving as they have moved since the last frame, will meet it soonest.
-    float SafeX(Vector3 ball)
+    float SafeX(Vector3 ball, List<GameObject> ahead)
     {
-        List<GameObject> ahead = Scene.Ahead();
         GameObject pickup = ahead.FirstOrDefault(o => o.name == "ObjectHealth" && o.transform.position.z > ball.z - 0.5f);
         GameObject block = ahead.FirstOrDefault(o => o.GetComponent<BoxCollider>() != null && !o.GetComponent<BoxCollider>().isTrigger);
         if (pickup != null && (block == null || pickup.transform.position.z < block.transform.position.z))
@@ -128,8 +128,7 @@ public sealed class Player : IDisposable
     // x, z and the turn about y (in y) of an obstacle.
     static Vector3 Pose(GameObject o)
     {
-        Quaternion turn = o.transform.rotation;
-        return new Vector3(o.transform.position.x, 2 * (float)Math.Atan2(turn.y, turn.w), o.transform.position.z);
+        return new Vector3(o.transform.position.x, Scene.Turn(o) * (float)Math.PI / 180, o.transform.position.z);
     }
 
     static bool Touches(float dx, float dz, float turn, Vector3 scale)
