@@ -11,8 +11,6 @@ public class camera : MonoBehaviour
     void Update()
     {
         //Keeps the camera above the track, a little ahead of the target
-        Vector3 offset = new Vector3(0.0f, 10f, target.position.z + 3f);
-
-        transform.position = offset;
+        transform.position = new Vector3(0.0f, 10f, target.position.z + 3f);
     }
 }
