@@ -170,7 +170,7 @@ public class spawner : MonoBehaviour
 
 
 
-        GameObject[] balls = GameObject.FindGameObjectsWithTag("Obstacles");
+        GameObject[] obstacles = GameObject.FindGameObjectsWithTag("Obstacles");
         if (lastPos == 0f) lastPos = sphere.position.z;
 
 
@@ -183,7 +183,7 @@ public class spawner : MonoBehaviour
         {
             spawnWait = 1f;
 
-            if (balls.Length == 1 && Audio.TutorialStep == -1 || balls.Length == 1 && Audio.TutorialStep == 4)
+            if (obstacles.Length == 1 && Audio.TutorialStep == -1 || obstacles.Length == 1 && Audio.TutorialStep == 4)
             {
                 int rand = UnityEngine.Random.Range(0, 17);
 
