@@ -426,8 +426,8 @@ public class spawner : MonoBehaviour
                         objectScore[id] = false;
 
 
-                        int r2 = lastMoveDirection;
-                        objectMoveDirection[id] = r2;
+                        int moveDirection = lastMoveDirection;
+                        objectMoveDirection[id] = moveDirection;
 
 
                         lastMoveDirection++;
@@ -451,7 +451,7 @@ public class spawner : MonoBehaviour
                                 objects[id].name = "ObjectHealth";
 
                                 objectMoveX[id] = spawnRand;
-                                objectMoveDirection[id] = r2;
+                                objectMoveDirection[id] = moveDirection;
 
                                 objectHealth[id] = true;
                                 objectScore[id] = true;
