@@ -752,7 +752,7 @@ public class spawner : MonoBehaviour
 
             if(movements.playerScore <= 100)
             {
-                moveXSpeed = (float) movements.playerScore * 0.0015f;
+                moveXSpeed = movements.playerScore * 0.0015f;
             }
         }
 
