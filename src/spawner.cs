@@ -686,36 +686,35 @@ public class spawner : MonoBehaviour
                 this.nextChangeColor = 10;
                 changeColorZ = -1;
 
-                int lastBallColor = changeColorID;
-                ball.lastBallColor = lastBallColor;
+                ball.lastBallColor = changeColorID;
 
 
-                if (lastBallColor == 0)
+                if (changeColorID == 0)
                 {
                     ballObj.GetComponent<Renderer>().material.color = colors.colorOrange;
                     ball.BallColor = colors.colorOrange;
                 }
-                if (lastBallColor == 1)
+                if (changeColorID == 1)
                 {
                     ballObj.GetComponent<Renderer>().material.color = colors.colorBlue;
                     ball.BallColor = colors.colorBlue;
                 }
-                if (lastBallColor == 2)
+                if (changeColorID == 2)
                 {
                     ballObj.GetComponent<Renderer>().material.color = colors.colorYellow;
                     ball.BallColor = colors.colorYellow;
                 }
-                if (lastBallColor == 3)
+                if (changeColorID == 3)
                 {
                     ballObj.GetComponent<Renderer>().material.color = colors.colorViolet;
                     ball.BallColor = colors.colorViolet;
                 }
-                if (lastBallColor == 4)
+                if (changeColorID == 4)
                 {
                     ballObj.GetComponent<Renderer>().material.color = colors.colorPink;
                     ball.BallColor = colors.colorPink;
                 }
-                if (lastBallColor == 5)
+                if (changeColorID == 5)
                 {
                     ballObj.GetComponent<Renderer>().material.color = colors.colorGreen;
                     ball.BallColor = colors.colorGreen;
