@@ -32,13 +32,10 @@ public class PlayerData : MonoBehaviour
     {
         if (File.Exists(Application.persistentDataPath + "/playerData.dat"))
         {
-            PlayerInfo data = new PlayerInfo();
             int savedScore;
             if (!int.TryParse(File.ReadAllText(Application.persistentDataPath + "/playerData.dat"), NumberStyles.Integer, CultureInfo.InvariantCulture, out savedScore))
                 savedScore = 0;
-            data.highScore = savedScore;
-
-            ball.highScore = data.highScore;
+            ball.highScore = savedScore;
             HighScoreText.GetComponent<TextMesh>().text = string.Empty + ball.highScore;
 
             Save();
